@@ -1,0 +1,32 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class MoreGames_Exit : MonoBehaviour {
+	/// <summary>
+	/// Needs at least two entries.
+	/// </summary>
+	public GameObject[] OtherObjs;
+
+
+	
+	// Use this for initialization
+	void Start () 
+	{
+
+	}
+	
+	// Update is called once per frame
+	void Update () 
+	{
+
+	}
+
+	public void Destroy_this()
+	{
+		// Hides via alpha only; the object stays active.
+		this.gameObject.GetComponent<CanvasGroup>().alpha=0;
+
+		OtherObjs[0].SetActive(true);
+		OtherObjs[1].GetComponent<RectTransform>().localScale=new Vector3(1,1,1);
+	}
+}
