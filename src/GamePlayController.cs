@@ -250,7 +250,7 @@ public class GamePlayController : MonoBehaviour
         myBonus += bonus;
         scoreTxt.text = (myScore).ToString();
         PlayerPrefs.SetInt("PlayerGameScore", myScore);
-        PlayerPrefs.SetInt("LevelBonus", myScore);
+        PlayerPrefs.SetInt("LevelBonus", myBonus);
     }
 
     public IEnumerator OnGameOver()

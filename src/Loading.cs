@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class Loading : MonoBehaviour
+{
+	public void levelName (string name)
+	{
+		Application.LoadLevel (name);
+	}
+}
