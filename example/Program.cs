@@ -14,16 +14,15 @@ public static class Program
 		Scenes.register ();
 		Engine.load (args.Length > 0 ? args [0] : "Main");
 		string line;
-		while ((line = Console.ReadLine ()) != null) {
-			string[] words = Regex.Matches (line, "\"[^\"]*\"|\\S+").Select (m => m.Value.Trim ('"')).ToArray ();
-			if (words.Length > 0)
-				Console.WriteLine (command (words));
-		}
+		while ((line = Console.ReadLine ()) != null)
+			if (line.Trim () != "")
+				Console.WriteLine (command (line));
 		PlayerPrefs.Save ();
 	}
 
-	public static string command (string[] words)
+	public static string command (string line)
 	{
+		string[] words = Regex.Matches (line, "\"[^\"]*\"|\\S+").Select (m => m.Value.Trim ('"')).ToArray ();
 		switch (words [0]) {
 		case "wait":
 			Engine.run (float.Parse (words [1], CultureInfo.InvariantCulture));

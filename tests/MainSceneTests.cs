@@ -1,5 +1,4 @@
 using System;
-using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -10,34 +9,94 @@ public class MainSceneTests
 {
 	static Button day (int number)
 	{
-		return GameObject.Find ("Day" + number).GetComponent<Button> ();
+		return Play.find<Button> ("Day" + number);
 	}
 
-	static void launch (Action setPrefs = null)
+	static string loggedIn (double hoursAgo)
 	{
-		PlayerPrefs.DeleteAll ();
-		setPrefs?.Invoke ();
-		Scenes.register ();
-		Engine.load ("Main");
+		return "LoginDayTime=" + DateTime.Now.AddHours (-hoursAgo);
 	}
 
 	[Fact]
-	public void firstLaunchOpensPanelWithOnlyTodaysButton ()
+	public void launchOpensPanelWithOnlyTodaysButtonAfterADay ()
 	{
-		launch (() => {
-			PlayerPrefs.SetInt ("HasLogin", 0);
-			PlayerPrefs.SetInt ("CurrentGiftCollected", 2);
-			PlayerPrefs.SetString ("LoginDayTime", DateTime.Now.AddHours (-25).ToString ());
-		});
+		Play.load ("Main", "HasLogin=0", "CurrentGiftCollected=2", loggedIn (25));
 		Assert.True (day (3).interactable);
 		Assert.False (day (1).interactable || day (2).interactable || day (4).interactable);
-		launch ();
+		Play.load ("Main");
 		Assert.True (day (1).interactable);
 		Assert.False (day (2).interactable);
-		launch (() => {
-			PlayerPrefs.SetInt ("HasLogin", 0);
-			PlayerPrefs.SetString ("LoginDayTime", DateTime.Now.AddHours (-23).ToString ());
-		});
+		Play.load ("Main", "HasLogin=0", loggedIn (23));
 		Assert.Null (GameObject.Find ("DailyBonus"));
+	}
+
+	[Fact]
+	public void panelShowsAmountsAndTicksOfCollectedDays ()
+	{
+		Play.load ("Main", "HasLogin=0", "CurrentGiftCollected=3", loggedIn (30));
+		Assert.Equal ("X100", Play.text ("Amount1"));
+		Assert.Equal ("X1000", Play.text ("Amount7"));
+		Assert.NotNull (GameObject.Find ("Tick3"));
+		Assert.Null (GameObject.Find ("Tick4"));
+	}
+
+	[Fact]
+	public void claimCreditsRewardAndDisablesTheDay ()
+	{
+		Play.load ("Main", "Cash=5");
+		string said = Play.run ("click Day1");
+		Assert.Equal (105, PlayerPrefs.GetInt ("Cash"));
+		Assert.Equal (1, PlayerPrefs.GetInt ("CurrentGiftCollected"));
+		Assert.True (PlayerPrefs.HasKey ("HasLogin"));
+		Assert.NotNull (GameObject.Find ("Tick1"));
+		Assert.False (day (1).interactable);
+		Assert.Contains ("sound: coins", said);
+		Assert.DoesNotContain ("ad:", said);
+		Assert.NotNull (GameObject.Find ("CoinsEffect(Clone)"));
+		Play.run ("wait 3");
+		Assert.Null (GameObject.Find ("CoinsEffect(Clone)"));
+	}
+
+	[Fact]
+	public void claimOnLaterDaysAsksForAnAdAndTheSeventhWraps ()
+	{
+		Play.load ("Main", "HasLogin=0", "CurrentGiftCollected=6", loggedIn (48), "Cash=0");
+		Assert.Contains ("Day6 can't be clicked", Play.run ("click Day6"));
+		Assert.Equal (0, PlayerPrefs.GetInt ("Cash"));
+		Assert.Contains ("ad: video", Play.run ("click Day7"));
+		Assert.Equal (1000, PlayerPrefs.GetInt ("Cash"));
+		Assert.Equal (0, PlayerPrefs.GetInt ("CurrentGiftCollected"));
+		Assert.True ((DateTime.Now - Convert.ToDateTime (PlayerPrefs.GetString ("LoginDayTime"))).TotalMinutes < 1);
+	}
+
+	[Fact]
+	public void closeShutsThePanel ()
+	{
+		Play.load ("Main");
+		Play.run ("click Close");
+		Assert.Null (GameObject.Find ("DailyBonus"));
+	}
+
+	[Fact]
+	public void messageIsTypedAndANewOneRestartsCleanly ()
+	{
+		Play.load ("Main", "HasLogin=0", loggedIn (1));
+		string said = Play.run ("click Talk", "wait 0.25");
+		Assert.Equal ("We", Play.text ("Message"));
+		Assert.Equal (2, said.Split ("sound: typing").Length - 1);
+		Play.run ("call MessageBox UpdateMessage \"Go left\" 0.05", "wait 1");
+		Assert.Equal ("Go left", Play.text ("Message"));
+		Play.run ("call MessageBox UpdateMessage Hi", "wait 1");
+		Assert.Equal ("Hi", Play.text ("Message"));
+	}
+
+	[Fact]
+	public void exitFadesPanelAndShowsTheOthers ()
+	{
+		Play.load ("Main", "HasLogin=0", loggedIn (1));
+		Play.run ("click Exit");
+		Assert.Equal (0, Play.find<CanvasGroup> ("MoreGames").alpha);
+		Assert.NotNull (GameObject.Find ("ExitMenu"));
+		Assert.Equal (1, Play.find<RectTransform> ("ExitDialog").localScale.x);
 	}
 }

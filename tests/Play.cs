@@ -1,0 +1,51 @@
+using System;
+using System.IO;
+using UnityEngine;
+using UnityEngine.UI;
+
+// Loads a scene as the example host does, with PlayerPrefs as the game's menus leave them.
+static class Play
+{
+	public static void load (string scene, params string[] prefs)
+	{
+		PlayerPrefs.DeleteAll ();
+		foreach (string pref in prefs) {
+			string[] pair = pref.Split ('=', 2);
+			PlayerPrefs.SetString (pair [0], pair [1]);
+		}
+		GamePlayController.isOver = false;
+		Scenes.register ();
+		Engine.load (scene);
+	}
+
+	public static void level (string series = "Primary", params string[] prefs)
+	{
+		string[] level = { "GPSeason=S1", "GPSeries=" + series, "GPTarget=Chiefs", "GPChiefs=1", "GPCommandors=0", "GPRangers=1", "GPSoldiers=1",
+			"GPTime=120", "S1" + series + "_Level=1", "S1" + series + "_LevelComp=2", "Musics=True", "Sounds=True", "Hint=Done" };
+		load ("GamePlay", [.. level, .. prefs]);
+	}
+
+	public static string run (params string[] lines)
+	{
+		var output = new StringWriter ();
+		TextWriter console = Console.Out;
+		Console.SetOut (output);
+		try {
+			foreach (string line in lines)
+				output.WriteLine (Program.command (line));
+		} finally {
+			Console.SetOut (console);
+		}
+		return output.ToString ();
+	}
+
+	public static string text (string name)
+	{
+		return GameObject.Find (name).GetComponent<Text> ().text;
+	}
+
+	public static T find<T> (string name)
+	{
+		return GameObject.Find (name).GetComponent<T> ();
+	}
+}
