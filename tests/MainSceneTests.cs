@@ -83,7 +83,7 @@ public class MainSceneTests
 		Play.load ("Main", "HasLogin=0", loggedIn (1));
 		string said = Play.run ("click Talk", "wait 0.25");
 		Assert.Equal ("We", Play.text ("Message"));
-		Assert.Equal (2, said.Split ("sound: typing").Length - 1);
+		Assert.Equal (2, Play.count (said, "sound: typing"));
 		Play.run ("call MessageBox UpdateMessage \"Go left\" 0.05", "wait 1");
 		Assert.Equal ("Go left", Play.text ("Message"));
 		Play.run ("call MessageBox UpdateMessage Hi", "wait 1");
