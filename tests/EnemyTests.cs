@@ -1,4 +1,3 @@
-using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -75,7 +74,8 @@ public class EnemyTests
 	{
 		Play.level ("Primary", "GPTarget=Commandors", "GPCommandors=1");
 		Play.run ("wait 1.5");
-		Enumerable.Range (0, 11).ToList ().ForEach (hit => Play.run ("key H"));
+		for (int hit = 0; hit < 11; hit++)
+			Play.run ("key H");
 		Assert.Equal ("1", Play.text ("Target"));
 		Assert.Equal ("300", Play.text ("Score"));
 		Assert.Equal ("", PlayerPrefs.GetString ("GameStatus"));
