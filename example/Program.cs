@@ -43,7 +43,7 @@ public static class Program
 	static string click (string name)
 	{
 		Button button = GameObject.Find (name)?.GetComponent<Button> ();
-		if (button == null || !button.interactable)
+		if (button == null || !button.IsInteractable ())
 			return "> " + name + " can't be clicked";
 		button.onClick.Invoke ();
 		Engine.frame ();

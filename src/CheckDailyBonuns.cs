@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 
 
 public class CheckDailyBonuns : MonoBehaviour {
@@ -22,21 +23,22 @@ public class CheckDailyBonuns : MonoBehaviour {
 			print ("user has login first time");
 			
 
-			PlayerPrefs.SetString ("LoginDayTime", now.ToString ());
+			PlayerPrefs.SetString ("LoginDayTime", now.ToString (CultureInfo.InvariantCulture));
 			print ("use is login first time . give reward");
 			ShowDailyBonusPopUp ();
 			ShowRewardButton ();
 		} 
 		else
 		{
-			print ("pprevious time is :  " + Convert.ToDateTime (PlayerPrefs.GetString ("LoginDayTime")));
+			DateTime loginTime;
+			DateTime.TryParse (PlayerPrefs.GetString ("LoginDayTime"), CultureInfo.InvariantCulture, DateTimeStyles.None, out loginTime);
+			print ("pprevious time is :  " + loginTime);
 
 
 
-			// The stored time is written with DateTime.ToString and read back with
-			// Convert.ToDateTime, both using the current culture, so the round trip relies on the
-			// same culture at save and load.
-			TimeSpan timeDifference = now - Convert.ToDateTime (PlayerPrefs.GetString ("LoginDayTime"));
+			// The stored time is written and read in the invariant culture, so a change of device
+			// language keeps it readable; a time that can't be read counts as long ago.
+			TimeSpan timeDifference = now - loginTime;
 
 			print ("time difference is : " + timeDifference.Hours + " dfsd" + timeDifference.TotalHours + "days : "+timeDifference.TotalDays);
 			// it is login after 24 hours or not
@@ -115,6 +117,6 @@ public class CheckDailyBonuns : MonoBehaviour {
 	public void ResetTime()
 	{
 		DateTime now = DateTime.Now;
-		PlayerPrefs.SetString ("LoginDayTime", now.ToString ());
+		PlayerPrefs.SetString ("LoginDayTime", now.ToString (CultureInfo.InvariantCulture));
 	}
 }

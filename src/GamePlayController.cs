@@ -275,6 +275,7 @@ public class GamePlayController : MonoBehaviour
     IEnumerator OnGameUp()
     {
         Over = true;
+        isTimeUp = true;
 
         isOver = true;
         ControllerObj.SetActive(false);

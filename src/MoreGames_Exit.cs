@@ -23,8 +23,10 @@ public class MoreGames_Exit : MonoBehaviour {
 
 	public void Destroy_this()
 	{
-		// Hides via alpha only; the object stays active.
+		// Hides via alpha and stops taking input; the object stays active.
 		this.gameObject.GetComponent<CanvasGroup>().alpha=0;
+		this.gameObject.GetComponent<CanvasGroup>().interactable=false;
+		this.gameObject.GetComponent<CanvasGroup>().blocksRaycasts=false;
 
 		OtherObjs[0].SetActive(true);
 		OtherObjs[1].GetComponent<RectTransform>().localScale=new Vector3(1,1,1);

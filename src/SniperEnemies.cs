@@ -92,7 +92,7 @@ public class SniperEnemies : MonoBehaviour {
 
 		// When the parent carries hoMove, the parent's iMove drives movement; otherwise this
 		// object must carry its own iMove, or later Controller calls fail.
-		if (transform.parent.gameObject.GetComponent<hoMove>()) { // check if the GO is child of the hero
+		if (transform.parent != null && transform.parent.gameObject.GetComponent<hoMove>()) { // check if the GO is child of the hero
 						Controller = transform.parent.gameObject.GetComponent<iMove> ();
 				} else {
 						Controller = GetComponent<iMove> (); //else we're using the standalone animal and must call the iMove controller.
@@ -262,7 +262,7 @@ public class SniperEnemies : MonoBehaviour {
 	{
 		if (Anim.GetBool ("IsDead")) {
 			CanvasObject.SetActive(false);
-			StopCoroutine (_roaming());
+			yield break;
 		}
         
 		// play animation
@@ -292,7 +292,7 @@ public class SniperEnemies : MonoBehaviour {
 	{
 		if (Anim.GetBool ("IsDead")) {
 			CanvasObject.SetActive(false);
-			StopCoroutine (_standing_shooting());
+			yield break;
 		}
 		yield return new WaitForSeconds(Random.Range(0,5));
 		Anim.SetTrigger("ReloadTrg");
@@ -322,7 +322,7 @@ public class SniperEnemies : MonoBehaviour {
 	{
 		if (Anim.GetBool ("IsDead")) {
 			CanvasObject.SetActive(false);
-			StopCoroutine (_roaming_standing_shooting());
+			yield break;
 		}
 		yield return new WaitForSeconds(Random.Range(0,5));
 		Anim.SetTrigger("ReloadTrg");
@@ -378,7 +378,7 @@ public class SniperEnemies : MonoBehaviour {
 	{
 		if (Anim.GetBool ("IsDead")) {
 			CanvasObject.SetActive(false);
-			StopCoroutine (_reload_and_shoot());
+			yield break;
 		}
 		yield return new WaitForSeconds(Random.Range(0,5));
 
@@ -426,8 +426,9 @@ public class SniperEnemies : MonoBehaviour {
 
 						Vector3 targetDir = player.transform.position - transform.position; // GameObject I want to aim at 
 
-						Anim.SetFloat ("VerAimAngle", Vector3.Angle(transform.position, player.transform.position));
-						Anim.SetFloat ("HorAimAngle", Vector3.Angle(transform.position,player.transform.position));
+						Vector3 flatDir = new Vector3 (targetDir.x, 0, targetDir.z);
+						Anim.SetFloat ("VerAimAngle", Mathf.Atan2 (targetDir.y, flatDir.magnitude) * Mathf.Rad2Deg);
+						Anim.SetFloat ("HorAimAngle", Vector3.SignedAngle (transform.forward, flatDir, Vector3.up));
 						// Zeroing the height keeps the body turning only around the vertical axis
 						// toward the player.
 						targetDir.y = 0;
@@ -528,6 +529,9 @@ public class SniperEnemies : MonoBehaviour {
 
 	public void damageHit (float dmg) {
 
+		if (Anim.GetBool ("IsDead")) {
+			return;
+		}
 		Anim.SetTrigger ("HitTrg");
 		Health -= dmg;
 		HealthBar.fillAmount = Health/100;

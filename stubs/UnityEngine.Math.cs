@@ -14,7 +14,21 @@ namespace UnityEngine
 			this.z = z;
 		}
 
+		public static Vector3 up { get { return new Vector3 (0, 1, 0); } }
+
 		public float magnitude { get { return (float)Math.Sqrt (x * x + y * y + z * z); } }
+
+		public static Vector3 Cross (Vector3 a, Vector3 b)
+		{
+			return new Vector3 (a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
+		}
+
+		// The angle from one vector to another, negative when the turn about axis goes the other way.
+		public static float SignedAngle (Vector3 from, Vector3 to, Vector3 axis)
+		{
+			Vector3 cross = Cross (from, to);
+			return axis.x * cross.x + axis.y * cross.y + axis.z * cross.z < 0 ? -Angle (from, to) : Angle (from, to);
+		}
 
 		public static Vector3 operator + (Vector3 a, Vector3 b)
 		{
@@ -64,6 +78,14 @@ namespace UnityEngine
 				(float)(-Math.Sin (yaw) * Math.Sin (pitch)), (float)(Math.Cos (yaw) * Math.Cos (pitch)));
 		}
 
+		// Turns v by the rotation q.
+		public static Vector3 operator * (Quaternion q, Vector3 v)
+		{
+			var axis = new Vector3 (q.x, q.y, q.z);
+			Vector3 t = Vector3.Cross (axis, v) * 2;
+			return v + t * q.w + Vector3.Cross (axis, t);
+		}
+
 		public static Quaternion Slerp (Quaternion a, Quaternion b, float t)
 		{
 			t = Math.Clamp (t, 0f, 1f);
@@ -84,6 +106,13 @@ namespace UnityEngine
 
 	public static class Mathf
 	{
+		public const float Rad2Deg = (float)(180 / Math.PI);
+
+		public static float Atan2 (float y, float x)
+		{
+			return (float)Math.Atan2 (y, x);
+		}
+
 		public static int FloorToInt (float f)
 		{
 			return (int)Math.Floor (f);

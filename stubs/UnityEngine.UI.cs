@@ -40,6 +40,15 @@ namespace UnityEngine.UI
 	public class Selectable : MonoBehaviour
 	{
 		public bool interactable = true;
+
+		// A button under a CanvasGroup that is not interactable can't be used.
+		public bool IsInteractable ()
+		{
+			for (Transform t = transform; t != null; t = t.parent)
+				if (t.GetComponent<CanvasGroup> () is CanvasGroup group && !group.interactable)
+					return false;
+			return interactable;
+		}
 	}
 
 	public class Button : Selectable

@@ -220,6 +220,8 @@ namespace UnityEngine
 		public Vector3 localScale = new Vector3 (1, 1, 1);
 		public Quaternion rotation = Quaternion.identity;
 
+		public Vector3 forward { get { return rotation * new Vector3 (0, 0, 1); } }
+
 		public Vector3 position {
 			get { return parent == null ? localPosition : parent.position + localPosition; }
 			set { localPosition = parent == null ? value : value - parent.position; }
@@ -265,11 +267,6 @@ namespace UnityEngine
 		public void StartCoroutine (IEnumerator routine)
 		{
 			Engine.start (this, routine, false);
-		}
-
-		public void StopCoroutine (IEnumerator routine)
-		{
-			Engine.routines.RemoveAll (r => r.routine == routine);
 		}
 
 		public void StopAllCoroutines ()
@@ -321,6 +318,7 @@ namespace UnityEngine
 	public class CanvasGroup : Behaviour
 	{
 		public float alpha = 1;
+		public bool interactable = true, blocksRaycasts = true;
 	}
 
 	public class MeshRenderer : Component
@@ -345,6 +343,11 @@ namespace UnityEngine
 		public void SetBool (string name, bool value)
 		{
 			bools [name] = value;
+		}
+
+		public float GetFloat (string name)
+		{
+			return floats.TryGetValue (name, out float value) ? value : 0;
 		}
 
 		public bool GetBool (string name)

@@ -13,6 +13,8 @@ public class EnemyTests
 	{
 		Play.level ("Primary", "GPTarget=Commandors", "S1Primary_Level=2");
 		Vector3 start = enemy ("Commandor").transform.position;
+		GameObject.Find ("Player").transform.position = new Vector3 (0, 20, 0);
+		var spawned = (GameObject)Object.Instantiate (enemy ("Chief").gameObject);
 		Play.run ("wait 0.9");
 		Assert.False (enemy ("Commandor").canAlertOther);
 		Play.run ("wait 2");
@@ -23,6 +25,9 @@ public class EnemyTests
 		Assert.NotEqual (start.x, enemy ("Commandor").transform.position.x);
 		Assert.NotEqual (0, enemy ("Soldier").transform.rotation.y);
 		Assert.False (enemy ("Chief").gun.GetComponent<MeshRenderer> ().enabled);
+		Assert.InRange (enemy ("Soldier").Anim.GetFloat ("VerAimAngle"), 15.5f, 16f);
+		Assert.InRange (enemy ("Soldier").Anim.GetFloat ("HorAimAngle"), -1f, 1f);
+		Assert.Equal ("Chiefs", spawned.GetComponent<SniperEnemies> ().MyName);
 	}
 
 	[Fact]
@@ -63,6 +68,8 @@ public class EnemyTests
 		Assert.Equal ("300", Play.text ("Score"));
 		Assert.Equal (150, PlayerPrefs.GetInt ("LevelBonus"));
 		Assert.Equal ("GameUp", PlayerPrefs.GetString ("GameStatus"));
+		Play.run ("call Chief damageHit 10");
+		Assert.Equal ("300", Play.text ("Score"));
 		Assert.All (new[] { "DailyChiefs", "GameChiefs", "DailyRangers", "GameRangers", "DailySoldiers", "GameSoldiers" },
 			key => Assert.Equal (1, PlayerPrefs.GetInt (key)));
 		Play.run ("wait 2.8");

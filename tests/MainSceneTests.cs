@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -14,7 +15,7 @@ public class MainSceneTests
 
 	static string loggedIn (double hoursAgo)
 	{
-		return "LoginDayTime=" + DateTime.Now.AddHours (-hoursAgo);
+		return "LoginDayTime=" + DateTime.Now.AddHours (-hoursAgo).ToString (CultureInfo.InvariantCulture);
 	}
 
 	[Fact]
@@ -28,6 +29,8 @@ public class MainSceneTests
 		Assert.False (day (2).interactable);
 		Play.load ("Main", "HasLogin=0", loggedIn (23));
 		Assert.Null (GameObject.Find ("DailyBonus"));
+		Play.load ("Main", "HasLogin=0", "CurrentGiftCollected=1", "LoginDayTime=13.11.2026 19:32:24");
+		Assert.True (day (2).interactable);
 	}
 
 	[Fact]
@@ -63,10 +66,13 @@ public class MainSceneTests
 		Play.load ("Main", "HasLogin=0", "CurrentGiftCollected=6", loggedIn (48), "Cash=0");
 		Assert.Contains ("Day6 can't be clicked", Play.run ("click Day6"));
 		Assert.Equal (0, PlayerPrefs.GetInt ("Cash"));
-		Assert.Contains ("ad: video", Play.run ("click Day7"));
+		CultureInfo.CurrentCulture = new CultureInfo ("de-DE");
+		string said = Play.run ("click Day7");
+		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+		Assert.Contains ("ad: video", said);
 		Assert.Equal (1000, PlayerPrefs.GetInt ("Cash"));
 		Assert.Equal (0, PlayerPrefs.GetInt ("CurrentGiftCollected"));
-		Assert.True ((DateTime.Now - Convert.ToDateTime (PlayerPrefs.GetString ("LoginDayTime"))).TotalMinutes < 1);
+		Assert.True ((DateTime.Now - DateTime.Parse (PlayerPrefs.GetString ("LoginDayTime"), CultureInfo.InvariantCulture)).TotalMinutes < 1);
 	}
 
 	[Fact]
@@ -98,5 +104,6 @@ public class MainSceneTests
 		Assert.Equal (0, Play.find<CanvasGroup> ("MoreGames").alpha);
 		Assert.NotNull (GameObject.Find ("ExitMenu"));
 		Assert.Equal (1, Play.find<RectTransform> ("ExitDialog").localScale.x);
+		Assert.Contains ("Exit can't be clicked", Play.run ("click Exit"));
 	}
 }
