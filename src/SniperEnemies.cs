@@ -192,7 +192,7 @@ public class SniperEnemies : MonoBehaviour {
 			bulletTime += Time.deltaTime;
 			if (bulletTime > fireRate) {
 				bulletTime = 0.0f;
-				GameObject bul = Instantiate (bullet, bulletSpawnPoint.position, bulletSpawnPoint.rotation) as GameObject;
+				Instantiate (bullet, bulletSpawnPoint.position, bulletSpawnPoint.rotation);
 				audioController.PlayOneShot(FireSound[index]);
 				index++;
 				if(index > FireSound.Length-1){
@@ -560,11 +560,11 @@ public class SniperEnemies : MonoBehaviour {
 		Controller.Stop ();
 		StopAllCoroutines ();
 
-		GamePlayController gpController =  (GamePlayController)FindObjectOfType(typeof(GamePlayController));
+		GamePlayController gpController = FindObjectOfType<GamePlayController> ();
 
 		// Only a kill of the current target calls getTarget; score and cash are added in both
 		// cases.
-		if (PlayerPrefs.GetString ("GPTarget") == GetComponent<SniperEnemies> ().MyName) {
+		if (PlayerPrefs.GetString ("GPTarget") == MyName) {
 			gpController.getTarget (1);
 			gpController.addScoreBonus(score, cashReward);
 		} else {

@@ -68,11 +68,6 @@ namespace UnityEngine
 			return Engine.live<T> ().FirstOrDefault ();
 		}
 
-		public static Object FindObjectOfType (Type type)
-		{
-			return Engine.live<Object> ().FirstOrDefault (type.IsInstanceOfType);
-		}
-
 		public static T[] FindObjectsOfType<T> ()
 		{
 			return Engine.live<T> ().ToArray ();
