@@ -47,7 +47,7 @@ public class GamePlayController : MonoBehaviour
     string action;
 
     int targetKilled = 0;
-    bool isTimeUp = false;
+    bool isGameUp = false;
 
     public Text progressTxt;
     int targetKilledShotgun = 0;
@@ -198,12 +198,12 @@ public class GamePlayController : MonoBehaviour
     {
         hitText.text = name + " Shot";
         hitText.CrossFadeAlpha(1f, 0.2f, true);
-        StartCoroutine(delayed());
+        StartCoroutine(fadeHitText());
     }
     /// <summary>
     /// Each hit starts its own coroutine, which fades the text out after 2 seconds.
     /// </summary>
-    IEnumerator delayed()
+    IEnumerator fadeHitText()
     {
         yield return new WaitForSeconds(2);
         hitText.CrossFadeAlpha(0f, 0.2f, true);
@@ -218,7 +218,7 @@ public class GamePlayController : MonoBehaviour
         // The win fires once kills reach or pass the total.
         if (targetKilled >= total_target)
         {
-            if (isTimeUp == false)
+            if (isGameUp == false)
                 StartCoroutine(OnGameUp());
         }
     }
@@ -235,7 +235,7 @@ public class GamePlayController : MonoBehaviour
         progressTxt.text = " Remaining";
         if (targetKilledShotgun >= total_target)
         {
-            if (isTimeUp == false)
+            if (isGameUp == false)
                 StartCoroutine(OnGameUp());
         }
 
@@ -275,7 +275,7 @@ public class GamePlayController : MonoBehaviour
     IEnumerator OnGameUp()
     {
         Over = true;
-        isTimeUp = true;
+        isGameUp = true;
 
         isOver = true;
         ControllerObj.SetActive(false);

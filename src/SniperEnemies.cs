@@ -74,7 +74,7 @@ public class SniperEnemies : MonoBehaviour {
 	public GameObject bullet;
 	public Transform bulletSpawnPoint;
 	public AudioClip[] FireSound;
-	int index = 0;
+	int fireSoundIndex = 0;
 
 	public float fireRate = 2.0F;
 	private float bulletTime = 0.0F;
@@ -193,10 +193,10 @@ public class SniperEnemies : MonoBehaviour {
 			if (bulletTime > fireRate) {
 				bulletTime = 0.0f;
 				Instantiate (bullet, bulletSpawnPoint.position, bulletSpawnPoint.rotation);
-				audioController.PlayOneShot(FireSound[index]);
-				index++;
-				if(index > FireSound.Length-1){
-					index = 0;
+				audioController.PlayOneShot(FireSound[fireSoundIndex]);
+				fireSoundIndex++;
+				if(fireSoundIndex > FireSound.Length-1){
+					fireSoundIndex = 0;
 				}
 			}
 		}
